@@ -14,7 +14,7 @@ namespace Lanrera
     /// </summary>
     [DesignTimeVisible(true)]
     [ToolboxItem(typeof(etX12ParserToolboxItem))]
-    public partial class etX12Parser : Component, IetX12Parser, IDisposable
+    public partial class etX12Parser : Component, IetX12Parser, IetX12ParserEvents, IDisposable
     {
         private int _bufferSize;
         private byte[] _buffer;
