@@ -2,6 +2,7 @@ using System;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Runtime.Serialization;
 
 namespace Lanrera
 {
@@ -13,6 +14,14 @@ namespace Lanrera
     {
         public etX12ParserToolboxItem(Type t) : base(t)
         {
+        }
+
+        /// <summary>
+        /// Restores a stored item; ToolboxItem reads its own data back in Deserialize.
+        /// </summary>
+        protected etX12ParserToolboxItem(SerializationInfo info, StreamingContext context)
+        {
+            Deserialize(info, context);
         }
 
         /// <summary>
