@@ -420,12 +420,13 @@ namespace Lanrera
         /// <param name="validationEventsMask">Validation events mask</param>
         /// <param name="sum">summary length of file</param>
         /// <param name="_percentsTotal">Iterator parse</param>
+        /// <param name="start">Index in the buffer to go on from</param>
        
-        private int ParseByteArray(int count, bool[] validationEventsMask, int sum, double _percentsTotal)
+        private int ParseByteArray(int count, bool[] validationEventsMask, int sum, double _percentsTotal, int start = 0)
         {
             int resultError = 0;
 
-            for (int i = 0; i < count; i++)
+            for (int i = start; i < count; i++)
             {
                 var symbol = _buffer[i];
 
@@ -471,13 +472,10 @@ namespace Lanrera
                         }
                         else
                         {
-                            // Without StopOnIEA, the caller is asked to seek and read separators
-                            // again only if more than 106 bytes follow in this chunk; otherwise
-                            // parsing goes on with the same separators.
-                            if (i<count - isaLength)
-                            {
-                                return i + 1;
-                            }
+                            // Without StopOnIEA, the caller is handed the offset past the IEA: Parse
+                            // seeks there and reads the separators again when another ISA fits in
+                            // the rest of the file, ParseString goes on with the same separators.
+                            return i + 1;
                         }
                     }                   
                 }
@@ -578,9 +576,14 @@ namespace Lanrera
             PercentDone = 0;
             // Percent per byte; a 400-byte input gives 0.25.
             double percentsTotal = (100.0) / _bufferSize;
-            // The whole input is one chunk, so the return value, including IEA offsets, is not
-            // used and separators are not read again after an IEA.
-            ParseByteArray(_bufferSize, validationEventsMask, 0, percentsTotal);
+            // The whole input is one chunk: parsing goes on past each IEA, and the separators
+            // are not read again.
+            int next = 0;
+            do
+            {
+                next = ParseByteArray(_bufferSize, validationEventsMask, 0, percentsTotal, next);
+            }
+            while (next > 1);
             PercentDone = 100;
             CheckFileOnErrrors(validationEventsMask);
         }
