@@ -6,8 +6,8 @@ namespace Lanrera.Utils
     public class CRLFRemover
     {
         /// <summary>
-        /// Copies the result into a new buffer. Returns true when the input is shorter than 80
-        /// bytes (left as is) or when every record boundary is a line break; returns false and
+        /// Copies the result into a new buffer. Returns true when the input is 80 bytes or
+        /// shorter (left as is) or when every record boundary is a line break; returns false and
         /// leaves data unchanged when a boundary holds anything else.
         /// </summary>
         public static bool PreProcessData(ref byte[] data, ref int length, int crlfOffset, int additionalStep)
@@ -16,7 +16,7 @@ namespace Lanrera.Utils
             // before each break.
             int index = crlfOffset;
 
-            if (length < 80)
+            if (length <= 80)
                 return true;
 
             byte[] tempData = new byte[length];
@@ -27,7 +27,7 @@ namespace Lanrera.Utils
                 {
                     System.Buffer.BlockCopy(data, index - crlfOffset, tempData, j, crlfOffset);
                     j += crlfOffset;
-                    if (index + 80 < length)
+                    if (index + 80 + additionalStep < length)
                     {
                         // Skips the 2-byte CRLF and the next record. With additionalStep 2 and a
                         // first break at 80, the next break is checked at 162.
@@ -35,19 +35,19 @@ namespace Lanrera.Utils
                     }
                     else
                     {
-                        // Last record: everything after the CRLF is copied, so a final partial
-                        // record is kept.
+                        // Last record: everything after the CRLF is copied, so a final record with
+                        // no break of its own is kept.
                         int leftover = length - index - 2;
                         System.Buffer.BlockCopy(data, index + 2, tempData, j, leftover);
                         j += leftover;
-                        index += 80;
+                        index += 80 + additionalStep;
                     }
                 }
                 else if (LF(data, index))
                 {
                     System.Buffer.BlockCopy(data, index - crlfOffset, tempData, j, crlfOffset);
                     j += crlfOffset;
-                    if (index + 80 < length)
+                    if (index + 81 < length)
                     {
                         // An 80-byte record plus the 1-byte LF.
                         index += 81;
@@ -57,7 +57,7 @@ namespace Lanrera.Utils
                         int leftover = length - index - 1;
                         System.Buffer.BlockCopy(data, index + 1, tempData, j, leftover);
                         j += leftover;
-                        index += 80;
+                        index += 81;
                     }
                 }
                 else
@@ -82,7 +82,7 @@ namespace Lanrera.Utils
         /// <summary>
         /// Does the same work in place inside data. Copies go forward and the destination never
         /// passes the source, so overlaps are handled by BlockCopy. The result is true only when
-        /// some bytes were removed.
+        /// some bytes were removed and no record boundary held anything else.
         /// </summary>
         public static bool PreProcessData2(ref byte[] data, ref int length, int crlfOffset, int additionalStep)
         {
@@ -98,7 +98,7 @@ namespace Lanrera.Utils
                 {
                     System.Buffer.BlockCopy(data, index - crlfOffset, data, j, crlfOffset);
                     j += crlfOffset;
-                    if (index + 80 < length)
+                    if (index + 80 + additionalStep < length)
                     {
                         index += 80 + additionalStep;
                     }
@@ -107,14 +107,14 @@ namespace Lanrera.Utils
                         int leftover = length - index - 2;
                         System.Buffer.BlockCopy(data, index + 2, data, j, leftover);
                         j += leftover;
-                        index += 80;
+                        index += 80 + additionalStep;
                     }
                 }
                 else if (LF(data, index))
                 {
                     System.Buffer.BlockCopy(data, index - crlfOffset, data, j, crlfOffset);
                     j += crlfOffset;
-                    if (index + 80 < length)
+                    if (index + 81 < length)
                     {
                         index += 81;
                     }
@@ -123,14 +123,14 @@ namespace Lanrera.Utils
                         int leftover = length - index - 1;
                         System.Buffer.BlockCopy(data, index + 1, data, j, leftover);
                         j += leftover;
-                        index += 80;
+                        index += 81;
                     }
                 }
                 else
                 {
                     // Unlike PreProcessData, bytes already shifted stay moved even when a bad
-                    // boundary stops the loop.
-                    break;
+                    // boundary stops the loop; length is left as it was.
+                    return false;
                 }
             }
 
