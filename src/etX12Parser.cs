@@ -138,6 +138,9 @@ namespace Lanrera
                     throw new Exception("Input file is empty!");
                 }
 
+                // detectSeparators clears Stop; with detection off it is cleared here.
+                _configuration.Stop = false;
+
                 // fstream will be passed into ParseStreamInternal
                 // do not close it here
                 // set the position in the stream
@@ -377,15 +380,16 @@ namespace Lanrera
                 {
                     return;
                 }                
-                if (error == 1)
+                if (error == 1 && _configuration.StopOnIEA)
                 {
                     // break when error and OnIEA in tail and StopOnIEA
                     break;
                 }
 
-                if (error > 1)
+                if (error > 0)
                 {
-                    // ParseByteArray returned the offset just past the IEA terminator. The stream
+                    // ParseByteArray returned the offset just past the IEA terminator, 1 when the
+                    // terminator was the first byte of this read. The stream
                     // is moved back there so the next read starts at the next ISA. Example: sum 0,
                     // IEA terminator at index 4999, next read starts at byte 5000.
                     fstream.Seek(sum + error, System.IO.SeekOrigin.Begin);
@@ -584,6 +588,12 @@ namespace Lanrera
                 next = ParseByteArray(_bufferSize, validationEventsMask, 0, percentsTotal, next);
             }
             while (next > 1);
+            // A handler set Stop: as in Parse, PercentDone is not set to 100 and the envelope is
+            // not checked.
+            if (next == -1)
+            {
+                return;
+            }
             PercentDone = 100;
             CheckFileOnErrrors(validationEventsMask);
         }

@@ -60,6 +60,7 @@ public class ParserTests
     [Theory]
     [InlineData(-50)]   // the first IEA ends just before the first 1 MB read ends
     [InlineData(1000)]  // a segment of the first interchange runs over into the second read
+    [InlineData(3)]     // the first IEA's terminator is the first byte of the second read
     public void ParseReadsTheSeparatorsAgainAfterEachIea(int ieaEndAfterOneMegabyte)
     {
         int padding = 1024 * 1024 + ieaEndAfterOneMegabyte - X12.Interchange(body: "NTE*~\r\n").Length;
@@ -127,7 +128,8 @@ public class ParserTests
     {
         var parser = new etX12Parser();
         var log = X12.Log(parser);
-        parser.OnSegmentRead += (s, e) => parser.Configuration.Stop = true;
+        EventHandler<SegmentReadEventArgs> stop = (s, e) => parser.Configuration.Stop = true;
+        parser.OnSegmentRead += stop;
         parser.Configuration.FileName = X12.TempFile(X12.Interchange());
 
         parser.Parse();
@@ -135,6 +137,20 @@ public class ParserTests
         Assert.Equal("Raw N1 ST**92", log.Last());
         Assert.DoesNotContain(log, l => l.StartsWith("TransactionTail"));
         Assert.InRange(parser.PercentDone, 1, 99);
+
+        log.Clear();
+        parser.ParseString(X12.Interchange());
+
+        Assert.Equal("Raw N1 ST**92", log.Last());
+        Assert.InRange(parser.PercentDone, 1, 99);
+
+        // That stop does not end the next run, also one with the separators fixed.
+        parser.OnSegmentRead -= stop;
+        parser.Configuration.DetectSeparators = false;
+        parser.Parse();
+
+        Assert.Equal("Raw IEA 1*000000001", log.Last());
+        Assert.Equal(100, parser.PercentDone);
     }
 
     [Fact]
