@@ -710,6 +710,7 @@ namespace Lanrera
         public void Dispose()
         {
             Cleanup();
+            base.Dispose();
         }
 
         // ReSharper disable once RedundantOverridenMember

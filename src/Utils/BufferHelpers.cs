@@ -42,7 +42,7 @@ namespace Lanrera.Utils
         /// </summary>
         internal static string GetString(byte[] buffer, int length)
         {
-            int len = length;
+            int len = 0;
 
             for (int i = length - 1; i >= 0; i--)
             {
