@@ -380,7 +380,7 @@ namespace Lanrera
                 {
                     return;
                 }                
-                if (error == 1 && _configuration.StopOnIEA)
+                if (error == -2)
                 {
                     // break when error and OnIEA in tail and StopOnIEA
                     break;
@@ -471,7 +471,7 @@ namespace Lanrera
                         {
                             // Ends the chunk at the first IEA; the caller then stops reading and
                             // still validates.
-                            resultError = 1;
+                            resultError = -2;
                             break;
                         }
                         else
@@ -587,7 +587,7 @@ namespace Lanrera
             {
                 next = ParseByteArray(_bufferSize, validationEventsMask, 0, percentsTotal, next);
             }
-            while (next > 1);
+            while (next > 0);
             // A handler set Stop: as in Parse, PercentDone is not set to 100 and the envelope is
             // not checked.
             if (next == -1)
