@@ -218,12 +218,12 @@ namespace Lanrera
         private bool Detect(byte[] data)
         {            
             byte[] ISA_Test = System.Text.Encoding.ASCII.GetBytes("ISA");
-            byte[] UNA_Test = System.Text.Encoding.ASCII.GetBytes("UNB");
-            int isaLength = ISA_Test.Length;
+            byte[] UNB_Test = System.Text.Encoding.ASCII.GetBytes("UNB");
+            int isaTagLength = ISA_Test.Length;
 
             // The EDIFACT check comes first; a match sets fixed separators and reads nothing from
             // the header.
-            if (Utils.BufferHelpers.MemCmp(data, UNA_Test, UNA_Test.Length))
+            if (Utils.BufferHelpers.MemCmp(data, UNB_Test, UNB_Test.Length))
             {
                 _configuration.ElementSeparator = System.Text.Encoding.ASCII.GetBytes("+")[0];
                 _configuration.SegmentSeparator = System.Text.Encoding.ASCII.GetBytes("'")[0];
@@ -234,21 +234,20 @@ namespace Lanrera
                 return true;
             }
             
-            if (Utils.BufferHelpers.MemCmp(data, ISA_Test, isaLength))
+            if (Utils.BufferHelpers.MemCmp(data, ISA_Test, isaTagLength))
             {
-                const int ISA_Length = etX12Parser.isaLength;
-                if (data.Length < ISA_Length)
+                if (data.Length < isaLength)
                 {
                     return false;
                 }
                 else
                 {
-                    // The local isaLength is 3 ("ISA"), so delta is 106 - 3 = 103: the element
+                    // isaTagLength is 3 ("ISA"), so delta is 106 - 3 = 103: the element
                     // separator is byte 103, the sub-element separator 104, the segment terminator
                     // 105, and the repetition separator 103 - 21 = 82.
-                    int delta = ISA_Length - isaLength;
+                    int delta = isaLength - isaTagLength;
 
-                    if (delta < ISA_Length)
+                    if (delta < isaLength)
                     {
                         _configuration.ElementSeparator = data[delta];
                         _configuration.SubElementSeparator = data[delta + 1];
@@ -257,7 +256,7 @@ namespace Lanrera
 
                         // Byte 3, right after "ISA", must equal the separator read from byte 103,
                         // or the header is rejected.
-                        if (data[isaLength] != _configuration.ElementSeparator)
+                        if (data[isaTagLength] != _configuration.ElementSeparator)
                         {
                             return false;
                         }
@@ -289,11 +288,10 @@ namespace Lanrera
             bool detectSep = !_configuration.DetectSeparators;
             // Stop is cleared here, so a stop requested in an earlier run does not end this one.
             _configuration.Stop = false;
-            const int capacity = isaLength;
-            byte[] headBuffer = new byte[capacity];
+            byte[] headBuffer = new byte[isaLength];
 
             int j = 0;
-            int maxVolume = (capacity - 1);
+            int maxVolume = (isaLength - 1);
 
             // Filtered characters such as line breaks are skipped here, so a header wrapped over
             // several lines still packs into the 106 fixed positions Detect reads.
@@ -342,7 +340,7 @@ namespace Lanrera
             fstream.Seek(0, System.IO.SeekOrigin.Begin);            
             PercentDone = 0;
             // Percent per byte; a 400-byte input gives 0.25.
-            double _percentsTotal = (100.0) / fileSize;
+            double percentsTotal = (100.0) / fileSize;
 
             _symbolsList = new List<byte>();         
             _endOfSegmNamePosition = 0;
@@ -373,7 +371,7 @@ namespace Lanrera
                     readIsaHeadForEnvelope = false;
                 }
 
-                int error = ParseByteArray(count, validationEventsMask, sum, _percentsTotal);
+                int error = ParseByteArray(count, validationEventsMask, sum, percentsTotal);
                 // A handler set Stop. PercentDone is not set to 100 and envelope validation is
                 // skipped; Parse still runs Cleanup.
                 if (error == -1)
@@ -414,7 +412,7 @@ namespace Lanrera
             }
 
             PercentDone = 100;
-            CheckFileOnErrrors(validationEventsMask);
+            CheckFileOnErrors(validationEventsMask);
         }
         
         /// <summary>
@@ -423,10 +421,10 @@ namespace Lanrera
         /// <param name="count">Count for parsing</param>
         /// <param name="validationEventsMask">Validation events mask</param>
         /// <param name="sum">summary length of file</param>
-        /// <param name="_percentsTotal">Iterator parse</param>
+        /// <param name="percentsTotal">Percent per byte</param>
         /// <param name="start">Index in the buffer to go on from</param>
        
-        private int ParseByteArray(int count, bool[] validationEventsMask, int sum, double _percentsTotal, int start = 0)
+        private int ParseByteArray(int count, bool[] validationEventsMask, int sum, double percentsTotal, int start = 0)
         {
             int resultError = 0;
 
@@ -455,9 +453,9 @@ namespace Lanrera
                     
                     _symbolsList = new List<byte>();
                     _endOfSegmNamePosition = 0;
-                    // Example: 2,000-byte file, so _percentsTotal is 0.05; a segment ending at i =
+                    // Example: 2,000-byte file, so percentsTotal is 0.05; a segment ending at i =
                     // 999 in the first chunk gives (999 + 0 + 1) * 0.05 = 50.
-                    PercentDone = (int)((i + sum + 1) * _percentsTotal);
+                    PercentDone = (int)((i + sum + 1) * percentsTotal);
                     // Checked after the segment's events fire, so a handler can end parsing by
                     // setting Configuration.Stop.
                     if (_configuration.Stop)
@@ -595,7 +593,7 @@ namespace Lanrera
                 return;
             }
             PercentDone = 100;
-            CheckFileOnErrrors(validationEventsMask);
+            CheckFileOnErrors(validationEventsMask);
         }
 
         /// <summary>
@@ -610,7 +608,7 @@ namespace Lanrera
         /// <summary>
         /// Checking file on errors in envelope
         /// </summary>        
-        private void CheckFileOnErrrors(bool[] validationEventsMask)
+        private void CheckFileOnErrors(bool[] validationEventsMask)
         {
             // No errors are raised unless Validate is on and the error event is selected.
             if (_configuration.Validate)
