@@ -53,12 +53,12 @@ namespace Lanrera
 
             _x12SegmentGroup = new List<etX12SegGroup>
                                {
-                new etX12SegGroup { segment = "ISA", eventID = 1 },
-                new etX12SegGroup { segment = "GS", eventID = 2 },
-                new etX12SegGroup { segment = "ST" , eventID = 3},
-                new etX12SegGroup { segment = "SE" , eventID = 4},
-                new etX12SegGroup { segment = "GE" , eventID = 5},
-                new etX12SegGroup { segment = "IEA" , eventID = 6}                   
+                new etX12SegGroup { segment = "ISA", eventID = (int)etParserEventID.EventInterchangeHeadRead },
+                new etX12SegGroup { segment = "GS", eventID = (int)etParserEventID.EventGroupHeadRead },
+                new etX12SegGroup { segment = "ST" , eventID = (int)etParserEventID.EventTransactionHeadRead},
+                new etX12SegGroup { segment = "SE" , eventID = (int)etParserEventID.EventTransactionTailRead},
+                new etX12SegGroup { segment = "GE" , eventID = (int)etParserEventID.EventGroupTailRead},
+                new etX12SegGroup { segment = "IEA" , eventID = (int)etParserEventID.EventInterchangeTailRead}                   
             };
 
             _configuration = etX12ParserConfiguration.DefaultConfiguration();
@@ -463,7 +463,7 @@ namespace Lanrera
                         return -1;
                     }
 
-                    if (eventID == 6) // IEA
+                    if (eventID == (int)etParserEventID.EventInterchangeTailRead)
                     {
                         if (_configuration.StopOnIEA)
                         {
@@ -548,8 +548,7 @@ namespace Lanrera
         private int CheckEventID(string strSegmentName, bool[] validationEventsMask)
         {
             int eventID = 0;
-            // The bound of 6 must match the number of entries in _x12SegmentGroup.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < _x12SegmentGroup.Count; i++)
             {
                 if (strSegmentName == _x12SegmentGroup[i].segment)
                 {
