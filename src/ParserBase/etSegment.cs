@@ -65,7 +65,7 @@ namespace Lanrera.ParserBase
       // wrap the number.
       Int16 elemId = 0;
       var Idx = offset;
-      int helper;
+      int rawLength;
 
       _offset = offset;
       _segment = BufferHelpers.GetBytes(segment); // get bytes of segment.
@@ -73,7 +73,7 @@ namespace Lanrera.ParserBase
       // curIdx moves in step with Idx, so the loop never reads past data[size-1].
       var curIdx = offset + 1;
       int lastElementMarker = curIdx;
-      int lasth = curIdx;
+      int dataStart = curIdx;
 
       while (++Idx < size)
       {
@@ -86,9 +86,9 @@ namespace Lanrera.ParserBase
 
           // A separator right after another one yields an empty element, which keeps element
           // numbering aligned with positions.
-          var dd = new byte[curIdx - lastElementMarker];
-          Buffer.BlockCopy(data, lastElementMarker, dd, 0, dd.Length);
-          var ele = new etElement(dd);
+          var elementData = new byte[curIdx - lastElementMarker];
+          Buffer.BlockCopy(data, lastElementMarker, elementData, 0, elementData.Length);
+          var ele = new etElement(elementData);
           _elements.Add(ele);
           lastElementMarker = curIdx + 1;
 
@@ -100,7 +100,7 @@ namespace Lanrera.ParserBase
               if (OnSegmentRead != null && parserConfig.EventIsSelected(etX12ParserEvents.EventOnSegmentRead))
               {
                 var ea = new SegmentReadEventArgs(BufferHelpers.GetString(_segment, segment.Length), elemId,
-                  BufferHelpers.GetString(dd, dd.Length));
+                  BufferHelpers.GetString(elementData, elementData.Length));
                 OnSegmentRead(this, ea);
               }
               break;
@@ -108,14 +108,14 @@ namespace Lanrera.ParserBase
               if (OnInterchangeHeadRead != null &&
                   parserConfig.EventIsSelected(etX12ParserEvents.EventOnInterchangeHeadRead))
               {
-                var ea = new InterchangeHeadReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new InterchangeHeadReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnInterchangeHeadRead(this, ea);
               }
               break;
             case etParserEventID.EventGroupHeadRead:
               if (OnGroupHeadRead != null && parserConfig.EventIsSelected(etX12ParserEvents.EventOnGroupHeadRead))
               {
-                var ea = new GroupHeadReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new GroupHeadReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnGroupHeadRead(this, ea);
               }
               break;
@@ -123,7 +123,7 @@ namespace Lanrera.ParserBase
               if (OnTransactionHeadRead != null &&
                   parserConfig.EventIsSelected(etX12ParserEvents.EventOnTransactionHeadRead))
               {
-                var ea = new TransactionHeadReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new TransactionHeadReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnTransactionHeadRead(this, ea);
               }
               break;
@@ -131,14 +131,14 @@ namespace Lanrera.ParserBase
               if (OnTransactionTailRead != null &&
                   parserConfig.EventIsSelected(etX12ParserEvents.EventOnTransactionTailRead))
               {
-                var ea = new TransactionTailReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new TransactionTailReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnTransactionTailRead(this, ea);
               }
               break;
             case etParserEventID.EventGroupTailRead:
               if (OnGroupTailRead != null && parserConfig.EventIsSelected(etX12ParserEvents.EventOnGroupTailRead))
               {
-                var ea = new GroupTailReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new GroupTailReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnGroupTailRead(this, ea);
               }
               break;
@@ -146,7 +146,7 @@ namespace Lanrera.ParserBase
               if (OnInterchangeTailRead != null &&
                   parserConfig.EventIsSelected(etX12ParserEvents.EventOnInterchangeTailRead))
               {
-                var ea = new InterchangeTailReadEventArgs(elemId, BufferHelpers.GetString(dd, dd.Length));
+                var ea = new InterchangeTailReadEventArgs(elemId, BufferHelpers.GetString(elementData, elementData.Length));
                 OnInterchangeTailRead(this, ea);
               }
               break;
@@ -163,10 +163,10 @@ namespace Lanrera.ParserBase
       }
       // Raw data.
 
-      helper = curIdx - lasth;
+      rawLength = curIdx - dataStart;
       // The array and raw events fire only when at least one byte followed offset. They fire after
       // all per-element events.
-      if (helper > 0)
+      if (rawLength > 0)
       {
         if (OnSegmentReadArray != null && parserConfig.EventIsSelected(etX12ParserEvents.EventOnSegmentReadArray))
         {
@@ -175,17 +175,16 @@ namespace Lanrera.ParserBase
         }
         if (OnRawDataRead != null && parserConfig.EventIsSelected(etX12ParserEvents.EventOnRawDataRead))
         {
-          var d = new byte[helper + 1];
-          Buffer.BlockCopy(data, lasth, d, 0, helper);
+          var rawData = new byte[rawLength + 1];
+          Buffer.BlockCopy(data, dataStart, rawData, 0, rawLength);
 
           var ev = new RawDataReadEventArgs(BufferHelpers.GetString(_segment, segment.Length),
-            BufferHelpers.GetString(d, d.Length));
+            BufferHelpers.GetString(rawData, rawData.Length));
           OnRawDataRead(this, ev);
-          d = null;
         } // if raw data read.
       }
       // Return.
-      return (curIdx - lasth);
+      return (curIdx - dataStart);
     }
 #region Getters & Setters
 

@@ -69,7 +69,6 @@ namespace Lanrera.Utils
 
             if (tempData != null)
             {
-                data = null;
                 data = tempData;
                 length = j;
 
